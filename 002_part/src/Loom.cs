@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Loom : MonoBehaviour
+{
+	public static bool qrIsEnabled;
+}
