@@ -151,7 +151,7 @@ public class ItemControlProfish : MonoBehaviour
 			float animTime = objWheel.animation["ProfishWheel"].normalizedTime;
 			// Keeps only the fraction of the loop, folded to positive because reversed playback
 			// can give negative time; e.g. -1.44 becomes 0.44.
-			animTime -= Mathf.Floor(animTime);
+			animTime %= 1f;
 			if (animTime < 0) animTime = 0f - animTime;
 			
 			// The 0.55 to 0.57 window must be wide enough to be hit in one frame at wheel speed
@@ -163,7 +163,7 @@ public class ItemControlProfish : MonoBehaviour
 				float newTime = objWheel.animation["ProfishWheel"].length * animTime + timeDelay;
 				// Wraps the pin time into its clip length after adding timeDelay.
 				if (newTime > objPin.animation["ProFishPinOut"].length) newTime -= objPin.animation["ProFishPinOut"].length;
-				if (newTime < 0) newTime = objPin.animation["ProFishPinOut"].length - newTime;
+				if (newTime < 0) newTime += objPin.animation["ProFishPinOut"].length;
 				
 				objPin.animation.Play("ProFishPinOut");
 				objPin.animation["ProFishPinOut"].time = newTime;

@@ -83,8 +83,8 @@ public class ObjectController : MonoBehaviour {
 				GUI.DrawTexture(new Rect(0,ControlSpace.GUIy((768)-texFooterBar.height),ControlSpace.GUIx(texFooterBar.width),ControlSpace.GUIy(texFooterBar.height)), texFooterBar);
 				
 				// Centres the buttons on a 1024-wide reference layout, spacing them by the width
-				// of button 0. With 4 buttons 100 wide this gives x = (1024 - 300) / 2 = 362.
-				int x = (1024-((texButtons.Length-1) * texButtons[0].width))/2;
+				// of button 0. With 4 buttons 100 wide this gives x = (1024 - 400) / 2 = 312.
+				int x = (1024-(texButtons.Length * texButtons[0].width))/2;
 				for (int i = 0; i < texButtons.Length; i++)
 				{
 					// Positions use the width and height of button 1, so every button is assumed
@@ -112,10 +112,8 @@ public class ObjectController : MonoBehaviour {
 						GUI.DrawTexture(texButtonPositions[i], texButtons[i]);
 					}
 					
-					// Only the middle buttons take clicks. The first and last are drawn but never
-					// act, so the Media and Contact cases can't be reached while there are four
-					// buttons.
-					if ((i > 0) && (i < texButtons.Length-1) && GUI.Button(texButtonPositions[i], "",""))
+					// Each button takes its click.
+					if (GUI.Button(texButtonPositions[i], "",""))
 					{
 						texButtonStates[i] = Time.time+0.5f;
 						switch (i)
@@ -145,9 +143,9 @@ public class ObjectController : MonoBehaviour {
 											Resources.UnloadAsset(Datasheets[lastLoadedSheet].graphsheet);
 										if ((Datasheets[lastLoadedSheet].graphsheet2Str != null) && (Datasheets[lastLoadedSheet].graphsheet2Str != string.Empty))
 											Resources.UnloadAsset(Datasheets[lastLoadedSheet].graphsheet2);
-										// Unloading leaves the old entry's loaded flag set. If
-										// that product's sheets are needed again, the flag stops
-										// them being reloaded.
+										// Unloading clears the old entry's loaded flag, so that
+										// product's sheets load again when they are needed.
+										Datasheets[lastLoadedSheet].loaded = false;
 										lastLoadedSheet = -1;
 									}
 									
