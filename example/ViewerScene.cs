@@ -9,6 +9,7 @@ public static class ViewerScene
 
 	public static ObjectController Build()
 	{
+		// A fresh launch: the engine and ControlSpace's statics as a new process has them.
 		Engine.Reset();
 		ControlSpace.curObject = -1;
 		ControlSpace.inAction = false;

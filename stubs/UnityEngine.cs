@@ -22,7 +22,7 @@ namespace UnityEngine
 	public static class Engine
 	{
 		public const float step = 1f / 30;
-		public static int frame;
+		internal static int frame;
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		static readonly List<(IEnumerator routine, int frame)> coroutines = new List<(IEnumerator, int)>();
 
@@ -257,11 +257,7 @@ namespace UnityEngine
 
 		public Vector3 lossyScale => parent == null ? localScale : Vector3.Scale(parent.lossyScale, localScale);
 
-		public Vector3 localEulerAngles
-		{
-			get => localRotation.eulerAngles;
-			set => localRotation = Quaternion.Euler(value.x, value.y, value.z);
-		}
+		public Vector3 localEulerAngles => localRotation.eulerAngles;
 	}
 
 	public class Renderer : Component
@@ -528,7 +524,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point;
-		public float distance;
 		public Collider collider;
 		public Transform transform => collider.transform;
 	}
@@ -559,7 +554,7 @@ namespace UnityEngine
 				if (near <= far)
 				{
 					distance = near;
-					hitInfo = new RaycastHit { point = ray.origin + ray.direction * near, distance = near, collider = c };
+					hitInfo = new RaycastHit { point = ray.origin + ray.direction * near, collider = c };
 				}
 			}
 			return hitInfo.collider != null;
