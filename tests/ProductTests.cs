@@ -114,6 +114,7 @@ public class ProductTests
 		Touches((712, 354, TouchPhase.Moved));
 		Assert.Equal(0.6f, Clip("ClutchRope").normalizedTime, 3);
 		Touches((712, 354, TouchPhase.Stationary), (400, 300, TouchPhase.Began));
+		Assert.False(ControlSpace.inAction);
 		Touches((712, 414, TouchPhase.Moved));
 		Assert.Equal(0.6f, Clip("ClutchRope").normalizedTime, 3);
 	}
@@ -132,6 +133,16 @@ public class ProductTests
 		Touches((542, 284, TouchPhase.Ended));
 		Assert.Equal(1, Alpha("HTXFader"));
 		Assert.False(ControlSpace.inAction);
+
+		// A second finger ends the drag; a later tap on the grab leaves the next swipe a spin.
+		Touches((512, 284, TouchPhase.Began));
+		Touches((542, 284, TouchPhase.Moved));
+		Touches((542, 284, TouchPhase.Stationary), (400, 300, TouchPhase.Began));
+		Touches((542, 284, TouchPhase.Ended), (400, 300, TouchPhase.Ended));
+		Assert.Equal(1, Alpha("HTXFader"));
+		Assert.False(ControlSpace.inAction);
+		Run("tap 512 284", "drag 512 400 10 0 3");
+		Assert.Equal(-36, ControlSpace.currentRotAng, 3);
 	}
 
 	[Fact]

@@ -173,8 +173,8 @@ public class Pulse : MonoBehaviour {
 	    int argument1;
 	    Color argument2;
 	if (!this.running) {
-		// Restarts the pulse once the marker returns within range, after the waiting delay;
-		// ResetNow sets running again when that tween completes.
+		// Restarts the pulse once the marker returns within range, after the waiting delay. Running
+		// is set at once so that only one tween chain starts; ResetNow keeps it while in range.
 		if ((this.topTransform.position.x < 500)) {
 			if ((this.topTransform.position.x > -500)) {
 				argument1 = 1;
@@ -185,6 +185,7 @@ public class Pulse : MonoBehaviour {
 				this.transform.localScale = new Vector3(0, 0, 0);
 				iTween.ScaleTo(this.gameObject, iTween.Hash("scale", new Vector3(0.035f, 0.035f, 0.035f), "time", 1, "oncomplete", "ResetNow", "delay", this.delay));
 				iTween.FadeTo(this.gameObject, iTween.Hash("alpha", 0, "time", 0.9f, "delay", this.delay));
+				this.running = true;
 			}
 		}
 	}

@@ -196,7 +196,12 @@ animObj.gameObject.animation["Take 001"].normalizedTime = posX;
 else if (Input.GetTouch(0).phase == TouchPhase.Ended)
 {
 if(moveTraveller == true)
+{
 ControlSpace.inAction = false;
+// The grab's dimming is undone unless the open clutch keeps the fader dimmed.
+if(!clutchOpen)
+ControlSpace.SetAlphaSingle(faderObj, 1);
+}
 }
 
 }
@@ -209,9 +214,18 @@ if(Input.GetTouch(i).phase == TouchPhase.Began)
 {
 lastTouchPos[i] = Input.GetTouch(i).position;
 
-// A second finger landing cancels the rope drag so the gesture becomes a pinch.
+// A second finger landing cancels the rope drag so the gesture becomes a pinch, ending it as a
+// release would.
 if(i > 0)
+{
+if(moveTraveller == true)
+{
+ControlSpace.inAction = false;
+if(!clutchOpen)
+ControlSpace.SetAlphaSingle(faderObj, 1);
+}
 moveTraveller = false;
+}
 }
 }
 if(Input.touchCount == 2)

@@ -86,6 +86,7 @@ normWidth = GameObject.Find("Slider").transform.lossyScale.x / 2;
 if (Input.GetTouch(0).phase == TouchPhase.Began)
 {
 moveTraveller = false;
+firstMove = false;
 
 var ray = cameraObj.ScreenPointToRay(Input.GetTouch(0).position);
 
@@ -161,9 +162,16 @@ for(i=0; i<Input.touchCount; i++)
 if(Input.GetTouch(i).phase == TouchPhase.Began)
 {
 lastTouchPos[i] = Input.GetTouch(i).position;
-// A second finger cancels the slider drag in favour of pinch-zoom.
+// A second finger cancels the slider drag in favour of pinch-zoom, ending it as a release would.
 if(i > 0)
+{
+if(moveTraveller == true)
+{
+	ControlSpace.SetAlphaSingle(faderObj, 1);
+	ControlSpace.inAction = false;
+}
 moveTraveller = false;
+}
 }
 }
 if(Input.touchCount == 2)
