@@ -152,7 +152,7 @@ public class ItemControlProfish : MonoBehaviour
 			// Keeps only the fraction of the loop, folded to positive because reversed playback
 			// can give negative time; e.g. -1.44 becomes 0.44.
 			animTime %= 1f;
-			if (animTime < 0) animTime = 0f - animTime;
+			if (animTime < 0) animTime = -animTime;
 			
 			// The 0.55 to 0.57 window must be wide enough to be hit in one frame at wheel speed
 			// -2.
@@ -185,7 +185,7 @@ public class ItemControlProfish : MonoBehaviour
 				objPin.animation["ProFishPinIn"].speed = 0.1f;
 				
 				// Returns the mover to its origin; TweenCompleteIn then sets state 0.
-				iTween.MoveTo(objMover, iTween.Hash("position", new Vector3(0, 0, 0), "time", 0.7f, "oncomplete", "TweenCompleteIn", "islocal", true, "oncompletetarget", this.gameObject, "easetype", "easeInOutQuad"));
+				iTween.MoveTo(objMover, iTween.Hash("position", Vector3.zero, "time", 0.7f, "oncomplete", "TweenCompleteIn", "islocal", true, "oncompletetarget", this.gameObject, "easetype", "easeInOutQuad"));
 				
 				inAnimState = 5;
 				inTween = true;

@@ -412,7 +412,7 @@ public class ObjectController : MonoBehaviour {
 		}
 		if (inId < 0)
 		{
-			inId = objects.Length-1 -1;
+			inId = objects.Length-2;
 		}
 			
 		objects[inId].transform.localPosition = new Vector3(inDirection*500,0,0);
@@ -427,7 +427,7 @@ public class ObjectController : MonoBehaviour {
 		
 		objects[inId].SendMessage("ResetAnimation");
 		
-		iTween.MoveTo(objects[inId], iTween.Hash("position", new Vector3(0,0,0), "time", 1, "easetype", "easeOutQuart", "islocal", true));		
+		iTween.MoveTo(objects[inId], iTween.Hash("position", Vector3.zero, "time", 1, "easetype", "easeOutQuart", "islocal", true));		
 		
 		ControlSpace.curObject = inId;
 		
@@ -457,7 +457,7 @@ public class ObjectController : MonoBehaviour {
 		
 	
 		
-		iTween.MoveTo(objects[inId], iTween.Hash("position", new Vector3(0,0,0), "time", 1, "easetype", "easeOutQuart", "islocal", true));		
+		iTween.MoveTo(objects[inId], iTween.Hash("position", Vector3.zero, "time", 1, "easetype", "easeOutQuart", "islocal", true));		
 		
 		ControlSpace.curObject = inId;	
 		

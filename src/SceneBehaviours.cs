@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using System.Security;
 
 [Serializable]
 public class OpenMiniSheet : MonoBehaviour {
@@ -12,8 +11,7 @@ public class OpenMiniSheet : MonoBehaviour {
 	private GameObject childBarSizer;
 	public bool texReverse;
 	public void Start() {
-	        bool argument1 = true;
-	if (this.texReverse == argument1) {
+	if (this.texReverse) {
 		this.childBar = GameObject.Find("barSizerL").gameObject;
 		this.childBar2 = GameObject.Find("barSizer").gameObject;
 		this.childBarMain = GameObject.Find("barImageL").gameObject;
@@ -27,10 +25,9 @@ public class OpenMiniSheet : MonoBehaviour {
 	}
 	}
 	public void OnMouseDown() {
-	        bool argument1 = true;
 	// A second tap hides the panel only when it is already attached to this object and showing; a
 	// tap on any other object moves the panel here instead.
-	if (this.childBar.transform.parent == this.transform && this.childBarMain.renderer.enabled == argument1) {
+	if (this.childBar.transform.parent == this.transform && this.childBarMain.renderer.enabled) {
 		ControlSpace.SetRenderer(this.childBar, false);
 		ControlSpace.SetRenderer(this.childBar2, false);
 	}
@@ -58,9 +55,8 @@ public class OpenObject : MonoBehaviour {
 	private bool curRunning;
 	public Texture2D UINextButton;
 	public void OnGUI() {
-	        bool argument1 = true;
 	int i;
-	if (this.curRunning == argument1) {
+	if (this.curRunning) {
 		for (i = 0; i < this.multiObjects.Length; i++) {
 			Rect rect = new Rect();
 			rect.x = ControlSpace.GUIx(50);
@@ -139,20 +135,16 @@ public class Pulse : MonoBehaviour {
 	public void Start() {
 		// The top transform is three parents up, so this object must sit at least that deep in the
 		// hierarchy.
-		this.topTransform = this.transform.parent.transform.parent.transform.parent.transform;
-		this.transform.localScale = new Vector3(0, 0, 0);
+		this.topTransform = this.transform.parent.parent.parent;
+		this.transform.localScale = Vector3.zero;
 	}
 	public void ResetNow() {
-	    int argument1;
-	    Color argument2;
-	if ((this.topTransform.position.x < 500)) {
-		if ((this.topTransform.position.x > -500)) {
-			this.transform.localScale = new Vector3(0, 0, 0);
-			argument1 = 1;
-			argument2 = this.renderer.material.color;
-			argument2.a = argument1;
-			Color arguCol;
-			this.renderer.material.color = arguCol = argument2;
+	if (this.topTransform.position.x < 500) {
+		if (this.topTransform.position.x > -500) {
+			this.transform.localScale = Vector3.zero;
+			Color c = this.renderer.material.color;
+			c.a = 1;
+			this.renderer.material.color = c;
 			// On completion this calls itself again, so the pulse repeats for as long as the top
 			// transform stays within 500 units of the origin on x.
 			iTween.ScaleTo(this.gameObject, iTween.Hash("scale", new Vector3(0.035f, 0.035f, 0.035f), "time", 1, "oncomplete", "ResetNow"));
@@ -170,19 +162,15 @@ public class Pulse : MonoBehaviour {
 	}
 	}
 	public void Update() {
-	    int argument1;
-	    Color argument2;
 	if (!this.running) {
 		// Restarts the pulse once the marker returns within range, after the waiting delay. Running
 		// is set at once so that only one tween chain starts; ResetNow keeps it while in range.
-		if ((this.topTransform.position.x < 500)) {
-			if ((this.topTransform.position.x > -500)) {
-				argument1 = 1;
-				argument2 = this.renderer.material.color;
-				argument2.a = argument1;
-				Color arguCol;
-				this.renderer.material.color = arguCol = argument2;
-				this.transform.localScale = new Vector3(0, 0, 0);
+		if (this.topTransform.position.x < 500) {
+			if (this.topTransform.position.x > -500) {
+				Color c = this.renderer.material.color;
+				c.a = 1;
+				this.renderer.material.color = c;
+				this.transform.localScale = Vector3.zero;
 				iTween.ScaleTo(this.gameObject, iTween.Hash("scale", new Vector3(0.035f, 0.035f, 0.035f), "time", 1, "oncomplete", "ResetNow", "delay", this.delay));
 				iTween.FadeTo(this.gameObject, iTween.Hash("alpha", 0, "time", 0.9f, "delay", this.delay));
 				this.running = true;
