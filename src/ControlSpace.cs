@@ -4,12 +4,12 @@ public class ControlSpace : MonoBehaviour {
 	public static string displayError;
 	public static int debugMode;
 	public static int controlMode;
-	public static bool inAction;													// whether the player is pulling a stunt
+	public static bool inAction;													// whether a drag or a menu is in progress
 	public static bool showDatasheet;												// whether datasheet is up
 	public static Texture2D datasheetTexture;
 	public static int topOfLowerUI;													// y-coordinate of top of lower UI panel
 	
-	// spacecraft to show in the background
+	// object on show
 		public static int curObject = -1;											// -1 means no object selected, else index of object
 		public static float currentRotAng = 90.0f;									// angle of rotation so far for the object
 		public static float spinSpeed = 1.2f;										// how fast the object will spin

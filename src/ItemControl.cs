@@ -264,9 +264,9 @@ float lastDist = Vector2.Distance((Vector2)lastTouchPos[0], (Vector2)lastTouchPo
 float touchDist = Vector2.Distance(Input.GetTouch(0).position, Input.GetTouch(1).position);
 // Scale factor is 1 plus the distance change relative to three quarters of the diagonal. With a
 // 1280 diagonal, fingers spreading 96 pixels give 96/960+1 = 1.1.
-float touchDelta = (touchDist - lastDist) / (screenSize * 0.75f) + 1;
+float scaleFactor = (touchDist - lastDist) / (screenSize * 0.75f) + 1;
 
-transform.localScale = transform.localScale * touchDelta;
+transform.localScale = transform.localScale * scaleFactor;
 }
 // Update the stored positions after scaling so the next frame measures only new movement.
 for(z=0; z<Input.touchCount; z++)

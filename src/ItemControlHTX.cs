@@ -179,9 +179,9 @@ if(Input.GetTouch(0).phase == TouchPhase.Moved || Input.GetTouch(1).phase == Tou
 {
 float lastDist = Vector2.Distance((Vector2)lastTouchPos[0], (Vector2)lastTouchPos[1]);
 float touchDist = Vector2.Distance(Input.GetTouch(0).position, Input.GetTouch(1).position);
-float touchDelta = (touchDist - lastDist) / (screenSize * 0.75f) + 1;
+float scaleFactor = (touchDist - lastDist) / (screenSize * 0.75f) + 1;
 
-transform.localScale = transform.localScale * touchDelta;
+transform.localScale = transform.localScale * scaleFactor;
 }
 
 for(i=0; i<Input.touchCount; i++)

@@ -210,11 +210,11 @@ public class ObjectController : MonoBehaviour {
 							previousObject = objects.Length-2;
 				        
 				        
-				        Rect btnObjectRight = new Rect( ControlSpace.GUIx(90) , ControlSpace.GUIy(768 - objectButtons[nextObject].height -150-4 ), ControlSpace.GUIx( objectButtons[nextObject].width), ControlSpace.GUIy( objectButtons[nextObject].height ) );
-				        Rect btnObjectLeft = new Rect( ControlSpace.GUIx(1024 - objectButtons[previousObject].height -20-100) , ControlSpace.GUIy(768 - objectButtons[previousObject].height -150-4), ControlSpace.GUIx(objectButtons[previousObject].width), ControlSpace.GUIy(objectButtons[previousObject].height ) );
+				        Rect btnObjectNext = new Rect( ControlSpace.GUIx(90) , ControlSpace.GUIy(768 - objectButtons[nextObject].height -150-4 ), ControlSpace.GUIx( objectButtons[nextObject].width), ControlSpace.GUIy( objectButtons[nextObject].height ) );
+				        Rect btnObjectPrevious = new Rect( ControlSpace.GUIx(1024 - objectButtons[previousObject].height -20-100) , ControlSpace.GUIy(768 - objectButtons[previousObject].height -150-4), ControlSpace.GUIx(objectButtons[previousObject].width), ControlSpace.GUIy(objectButtons[previousObject].height ) );
 				        
-				       	GUI.DrawTexture(btnObjectRight,objectButtons[nextObject]);
-				        GUI.DrawTexture(btnObjectLeft,objectButtons[previousObject]);
+				       	GUI.DrawTexture(btnObjectNext,objectButtons[nextObject]);
+				        GUI.DrawTexture(btnObjectPrevious,objectButtons[previousObject]);
 				        
 				        //Invisble buttons telling us to move onto the next object in the list.
 						if (GUI.Button(btnLeft,"","")) {StartCoroutine(StartObject(ControlSpace.curObject+1));}

@@ -32,13 +32,13 @@ public class OnTouchDown : MonoBehaviour {
                 if ((Input.GetTouch(i).phase == TouchPhase.Ended) && (movedClick[i] == false))
 				{
                     Ray ray = camera.ScreenPointToRay(Input.GetTouch(i).position);
-					GameObject holdthis = null;
+					GameObject hitObject = null;
 					// Layers 8 and 10 are excluded from the tap raycast.
 					int ignoreLayer = (1 << 8) | (1 << 10);
 					if (Physics.Raycast(ray, out hit, Mathf.Infinity, ~ignoreLayer) )
-						holdthis = hit.transform.gameObject;    
-					if (holdthis != null)
-						holdthis.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);  
+						hitObject = hit.transform.gameObject;    
+					if (hitObject != null)
+						hitObject.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);  
 		        }
 			}
 		}
