@@ -170,25 +170,25 @@ pointHit = hit.transform.worldToLocalMatrix.MultiplyPoint(hit.point);
 
 // The local y offset from -0.5..0.5 maps to 0..1, then is inverted. A hit at local y 0.2 gives
 // 0.7, then 0.3.
-float posX = pointHit.y+0.5f;
+float ropePos = pointHit.y+0.5f;
 
 Debug.Log(pointHit.x);
 
 float previousPosition = animObj.gameObject.animation["Take 001"].normalizedTime;
 
-if(posX < 0) posX = 0;
-if(posX > 1) posX = 1;
+if(ropePos < 0) ropePos = 0;
+if(ropePos > 1) ropePos = 1;
 
-posX = 1.0f-posX;
+ropePos = 1.0f-ropePos;
 
 // While closed, the rope may only move toward lower normalized time, never past where it currently
 // is.
 if(!clutchOpen)
-if(posX > previousPosition)
-posX = previousPosition;
+if(ropePos > previousPosition)
+ropePos = previousPosition;
 
-Debug.Log(posX);
-animObj.gameObject.animation["Take 001"].normalizedTime = posX;
+Debug.Log(ropePos);
+animObj.gameObject.animation["Take 001"].normalizedTime = ropePos;
 }
 }
 }
